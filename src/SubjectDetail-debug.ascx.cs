@@ -15,9 +15,7 @@ namespace SubjectDirectory.WebUserControl
     using log4net;
     using SubjectDirectory.Base.BusinessLogic;
     using SubjectDirectory.Base.BusinessLogic.DataType;
-    using SubjectDirectory.Base.Common;
     using SubjectDirectory.Model;
-    using SubjectDirectory.Model.Validator;
 
     #endregion
 
@@ -123,6 +121,7 @@ namespace SubjectDirectory.WebUserControl
             ResidenceAddress.InitPanel(this);
             IdentityDocument.InitPanel(this);
             BeneficialOwner.InitPanel(this);
+            SubjectAttribute.InitPanel(this);
             
         }
 
@@ -246,7 +245,7 @@ namespace SubjectDirectory.WebUserControl
             {
                 if (ActualSubject != null)
                 {
-                    SubjectTypeDropDownList.SelectedValue = ActualSubject.SubjectType.Code;
+                    SubjectTypeDropDownList.SelectedValue = ActualSubject.SubjectType != null ? ActualSubject.SubjectType.Code : String.Empty;
 
                     NameTextBox.OriginalText = ActualSubject.Name;
                     CodeTextBox.OriginalText = ActualSubject.Code;
@@ -416,7 +415,7 @@ namespace SubjectDirectory.WebUserControl
                     case "LOCAL":
                         ArgumentValidation.CheckForEmptyString(ExternalSystem, "ExternalSystem");
                         SubjectDirectory.Model.ExternalSystem ext = ExternalSystemBLC.Instance.Get(ExternalSystem);
-                        subject = SubjectBLC.Instance.GetByExternalIdentifier(ext, identifier.Source);
+                        subject = SubjectBLC.Instance.GetByExternalIdentifier(ext, identifier.Value);
                         break;
                     default:
                         subject = SubjectBLC.Instance.GetBySubjectIdentifier(identifier, false);

@@ -74,6 +74,8 @@ namespace SubjectDirectory.WebUserControl
 
         protected global::SubjectDirectory.WebUserControl.SubjectDetailBeneficialOwner BeneficialOwner;
 
+        protected global::SubjectDirectory.WebUserControl.SubjectDetailSubjectAttribute SubjectAttribute;
+
         protected global::System.Web.UI.WebControls.Panel WorkDBDisconnectedPanel;
     }
 }

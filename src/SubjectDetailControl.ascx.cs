@@ -1,6 +1,7 @@
 using System.Web.UI;
 using Framework;
 using SubjectDirectory.Model;
+using MessageList = Framework.MessageList;
 
 namespace SubjectDirectory.WebUserControl
 {

@@ -176,6 +176,7 @@ namespace SubjectDirectory.WebUserControl
 
             Attribute attribute = AttributeBLC.Instance.Get(AttributeDropDownList.SelectedValue);
             SubjectBLC.Instance.AddAttribute(ActualSubject, attribute, ValueTextBox.Text.Trim());
+            LoadData();
         }
 
         protected void ValueCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)

@@ -1,6 +1,7 @@
 using Framework.BusinessLogic;
 using Framework.Web.UI;
 using SubjectDirectory.Model;
+using MessageList = Framework.MessageList;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -53,6 +53,11 @@ namespace SubjectDirectory.WebUserControl
             {
                 if (ConfigurationManager.AppSettings["WorkDBDisconnected"] != "true")
                 {
+                    LegalFormDropDownList.DataSource = LegalFormBLC.Instance.GetList(false);
+                    LegalFormDropDownList.DataBind();
+                    RegistrationCourtDropDownList.DataSource = RegistrationCourtBLC.Instance.GetList(false);
+                    RegistrationCourtDropDownList.DataBind();
+
                     RCRegularExpressionValidator.ValidationExpression = AttributeBLC.Instance.Get("RC").ValidatorRegex.ToString();
                     ICRegularExpressionValidator.ValidationExpression = AttributeBLC.Instance.Get("IC").ValidatorRegex.ToString();
 
@@ -147,10 +152,8 @@ namespace SubjectDirectory.WebUserControl
             {
                 if (!string.IsNullOrEmpty(this.RCTextBox.Text.Trim()))
                 {
-                    // result is reassigned, not ANDed, so a later warning resets it to
-                    // ignoreWarning even after an earlier error set it false; the error still
-                    // appears in messages.
-                    result = ignoreWarning;
+                    // result is ANDed, so a warning ignored never clears an earlier error.
+                    result &= ignoreWarning;
                     messages.Add(Framework.Message.MessageSeverity.Warning, "Je vyplněno rodné číslo, ale právní forma neodpovídá fyzické osobě.");
                 }
             }
@@ -163,17 +166,17 @@ namespace SubjectDirectory.WebUserControl
             {
                 if (this.RegistrationCourtDropDownList.SelectedIndex == 0)
                 {
-                    result = ignoreWarning;
+                    result &= ignoreWarning;
                     messages.Add(Framework.Message.MessageSeverity.Warning, "Není vybrán rejstříkový soud.");
                 }
                 if (string.IsNullOrEmpty(this.RegistrationFileCoverSectionTextBox.Text.Trim()))
                 {
-                    result = ignoreWarning;
+                    result &= ignoreWarning;
                     messages.Add(Framework.Message.MessageSeverity.Warning, "Není vyplněn oddíl spisové značky.");
                 }
                 if (string.IsNullOrEmpty(this.RegistrationFileCoverNumberTextBox.Text.Trim()))
                 {
-                    result = ignoreWarning;
+                    result &= ignoreWarning;
                     messages.Add(Framework.Message.MessageSeverity.Warning, "Není vyplněno číslo spisové značky.");
                 }
             }

@@ -2,6 +2,7 @@ using Framework;
 using Framework.BusinessLogic;
 using Framework.Web.UI;
 using SubjectDirectory.Model;
+using MessageList = Framework.MessageList;
 using System;
 using System.Configuration;
 using System.Globalization;
@@ -201,9 +202,9 @@ namespace SubjectDirectory.WebUserControl
                 //DateOfBirth
                 if (BirthDateTextBox.Text.Trim() != BirthDateTextBox.OriginalText.Trim())
                 {
-                    // The date is saved as typed in the culture format, not converted back to
-                    // yyyy-MM-dd.
-                    SubjectBLC.Instance.UpdateAttribute(ActualSubject, AttributeBLC.Instance.Get("BirthDate"), BirthDateTextBox.Text.Trim());
+                    string birthDate = !String.IsNullOrEmpty(BirthDateTextBox.Text.Trim()) ?
+                        DateTime.Parse(BirthDateTextBox.Text.Trim(), CultureInfo.CurrentCulture).ToString("yyyy-MM-dd") : String.Empty;
+                    SubjectBLC.Instance.UpdateAttribute(ActualSubject, AttributeBLC.Instance.Get("BirthDate"), birthDate);
                     isRefreshRequired = true;
                 }
 

@@ -3,6 +3,7 @@ using Framework.BusinessLogic;
 using Framework.Web.UI;
 using Framework.Web.UI.WebControls;
 using SubjectDirectory.Model;
+using MessageList = Framework.MessageList;
 using System;
 using System.Configuration;
 using System.Web.UI;

@@ -6,6 +6,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using SubjectDirectory.Model;
+using MessageList = Framework.MessageList;
 using SubjectDirectory.Base.BusinessLogic;
 using Framework.Web.UI.WebControls;
 
@@ -156,10 +157,10 @@ namespace SubjectDirectory.WebUserControl
 
                 if (BirthDateTextBox.Text.Trim() != BirthDateTextBox.OriginalText.Trim())
                 {
-                    // Parses with the current culture's short date pattern, the same one LoadData
-                    // displays with; text in another form throws FormatException.
+                    // Parses the date as the current culture writes it, e.g. 20.1.1985 or
+                    // 20.01.1985; text that is no date throws FormatException.
                     string birthDate = !String.IsNullOrEmpty(BirthDateTextBox.Text.Trim()) ?
-                        DateTime.ParseExact(BirthDateTextBox.Text.Trim(), "d", CultureInfo.CurrentCulture).ToString("yyyy-MM-dd") : String.Empty;
+                        DateTime.Parse(BirthDateTextBox.Text.Trim(), CultureInfo.CurrentCulture).ToString("yyyy-MM-dd") : String.Empty;
                     SubjectBLC.Instance.UpdateAttribute(ActualSubject, AttributeBLC.Instance.Get("BirthDate"), birthDate);
                     changed = true;
                 }

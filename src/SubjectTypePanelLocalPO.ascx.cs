@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using SubjectDirectory.Model;
+using MessageList = Framework.MessageList;
+using Message = Framework.Message;
 using SubjectDirectory.Base.BusinessLogic;
 using SubjectDirectory.Base.BusinessLogic.DataType;
 using Framework.Model;

@@ -4,9 +4,7 @@ using Framework.Web.UI;
 using Framework.Web.UI.WebControls;
 using SubjectDirectory.Base;
 using SubjectDirectory.Base.BusinessLogic;
-using SubjectDirectory.Base.Model;
 using SubjectDirectory.Model;
-using SubjectDirectory.WebUserControl.SubjectPanels;
 using System;
 using System.Configuration;
 using System.Globalization;
@@ -216,7 +214,9 @@ namespace SubjectDirectory.WebUserControl
 
                 if (BirthDateTextBox.Text.Trim() != BirthDateTextBox.OriginalText.Trim())
                 {
-                    SubjectBLC.Instance.UpdateAttribute(ActualSubject, AttributeBLC.Instance.Get("BirthDate"), BirthDateTextBox.Text.Trim());
+                    string birthDate = !String.IsNullOrEmpty(BirthDateTextBox.Text.Trim()) ?
+                        DateTime.Parse(BirthDateTextBox.Text.Trim(), CultureInfo.CurrentCulture).ToString("yyyy-MM-dd") : String.Empty;
+                    SubjectBLC.Instance.UpdateAttribute(ActualSubject, AttributeBLC.Instance.Get("BirthDate"), birthDate);
                     changed = true;
                 }
 

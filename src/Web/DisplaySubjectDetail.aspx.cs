@@ -2,6 +2,8 @@ using Framework;
 using Framework.BusinessLogic;
 using SubjectDirectory.Base.BusinessLogic;
 using SubjectDirectory.Model;
+using MessageList = SubjectDirectory.Model.MessageList;
+using Message = SubjectDirectory.Model.Message;
 using System;
 using System.Configuration;
 using System.Web.UI;
