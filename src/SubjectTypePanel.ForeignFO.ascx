@@ -8,14 +8,14 @@
         <td>Příjmení</td>
         <td>
             <fw:TextBox ID="SurnameTextBox" runat="server" />
-            <asp:RequiredFieldValidator ID="SurnameRequiredFieldValidator" runat="server" ControlToValidate="SurnameTextBox" Display="Dynamic" Text="*" ErrorMessage="Není vyplněno příjmení." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:RequiredFieldValidator ID="SurnameRequiredFieldValidator" runat="server" ControlToValidate="SurnameTextBox" Display="Dynamic" ErrorMessage="Není vyplněno příjmení." ValidationGroup="SubjectTypePanelLocalFO" />
         </td>
     </tr>
     <tr>
         <td>Jméno</td>
         <td>
             <fw:TextBox ID="ForenameTextBox" runat="server" />
-            <asp:RequiredFieldValidator ID="ForenameRequiredFieldValidator" runat="server" ControlToValidate="ForenameTextBox" Display="Dynamic" Text="*" ErrorMessage="Není vyplněno jméno." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:RequiredFieldValidator ID="ForenameRequiredFieldValidator" runat="server" ControlToValidate="ForenameTextBox" Display="Dynamic" ErrorMessage="Není vyplněno jméno." ValidationGroup="SubjectTypePanelLocalFO" />
         </td>
     </tr>
     <tr>
@@ -32,7 +32,7 @@
             <fw:DropDownList ID="CountryDropDownList" runat="server" AppendDataBoundItems="true" DataTextField="Name" DataValueField="Code">
                 <asp:ListItem Value="NONE" Text="" />
             </fw:DropDownList>
-            <asp:RequiredFieldValidator ID="CountryRequiredFieldValidator" runat="server" ControlToValidate="CountryDropDownList" InitialValue="NONE" Display="Dynamic" Text="*" ErrorMessage="Není vybrán stát." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:RequiredFieldValidator ID="CountryRequiredFieldValidator" runat="server" ControlToValidate="CountryDropDownList" InitialValue="NONE" Display="Dynamic" ErrorMessage="Není vybrán stát." ValidationGroup="SubjectTypePanelLocalFO" />
         </td>
     </tr>
     <tr>
@@ -49,8 +49,8 @@
         <td>Datum narození</td>
         <td>
             <fw:TextBox ID="BirthDateTextBox" runat="server" />
-            <asp:RequiredFieldValidator ID="BirthDateRequiredFieldValidator" runat="server" ControlToValidate="BirthDateTextBox" Display="Dynamic" Text="*" ErrorMessage="Není vyplněno datum narození." ValidationGroup="SubjectTypePanelLocalFO" />
-            <asp:RegularExpressionValidator ID="BirthDateRegularExpressionValidator" runat="server" ControlToValidate="BirthDateTextBox" Display="Dynamic" Text="*" ErrorMessage="Datum narození není ve správném formátu." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:RequiredFieldValidator ID="BirthDateRequiredFieldValidator" runat="server" ControlToValidate="BirthDateTextBox" Display="Dynamic" ErrorMessage="Není vyplněno datum narození." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:RegularExpressionValidator ID="BirthDateRegularExpressionValidator" runat="server" ControlToValidate="BirthDateTextBox" Display="Dynamic" ErrorMessage="Datum narození není ve správném formátu." ValidationGroup="SubjectTypePanelLocalFO" />
         </td>
     </tr>
 </table>

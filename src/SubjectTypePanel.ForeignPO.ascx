@@ -8,7 +8,7 @@
         <td>Obchodní název</td>
         <td>
             <fw:TextBox ID="TradenameTextBox" runat="server" />
-            <asp:RequiredFieldValidator ID="TradenameRequiredFieldValidator" runat="server" ControlToValidate="TradenameTextBox" Display="Dynamic" Text="*" ErrorMessage="Není vyplněn obchodní název." ValidationGroup="SubjectTypePanelLocalPO" />
+            <asp:RequiredFieldValidator ID="TradenameRequiredFieldValidator" runat="server" ControlToValidate="TradenameTextBox" Display="Dynamic" ErrorMessage="Není vyplněn obchodní název." ValidationGroup="SubjectTypePanelLocalPO" />
         </td>
     </tr>
     <tr>
@@ -17,7 +17,7 @@
             <fw:DropDownList ID="CountryDropDownList" runat="server" AppendDataBoundItems="true" DataTextField="Name" DataValueField="Code">
                 <asp:ListItem Value="NONE" Text="" />
             </fw:DropDownList>
-            <asp:RequiredFieldValidator ID="CountryRequiredFieldValidator" runat="server" ControlToValidate="CountryDropDownList" InitialValue="NONE" Display="Dynamic" Text="*" ErrorMessage="Není vybrán stát." ValidationGroup="SubjectTypePanelLocalPO" />
+            <asp:RequiredFieldValidator ID="CountryRequiredFieldValidator" runat="server" ControlToValidate="CountryDropDownList" InitialValue="NONE" Display="Dynamic" ErrorMessage="Není vybrán stát." ValidationGroup="SubjectTypePanelLocalPO" />
         </td>
     </tr>
 </table>

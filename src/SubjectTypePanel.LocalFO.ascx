@@ -5,23 +5,23 @@
         <td>
             <fw:TextBox ID="RCTextBox" runat="server" />
             <asp:ImageButton ID="RCImageButton" runat="server" ImageUrl="~/rc.gif" AlternateText="Doplnit z RČ" OnClick="RCImageButton_Click" CausesValidation="false" />
-            <asp:RequiredFieldValidator ID="RCRequiredFieldValidator" runat="server" ControlToValidate="RCTextBox" Display="Dynamic" Text="*" ErrorMessage="Není vyplněno rodné číslo." ValidationGroup="SubjectTypePanelLocalFO" />
-            <asp:RegularExpressionValidator ID="RCRegularExpressionValidator" runat="server" ControlToValidate="RCTextBox" Display="Dynamic" Text="*" ErrorMessage="Rodné číslo není ve správném formátu." ValidationGroup="SubjectTypePanelLocalFO" />
-            <asp:CustomValidator ID="RCCustomValidator" runat="server" ControlToValidate="RCTextBox" Display="Dynamic" Text="*" ErrorMessage="Rodné číslo není platné." ValidationGroup="SubjectTypePanelLocalFO" OnServerValidate="RCCustomValidator_ServerValidate" />
+            <asp:RequiredFieldValidator ID="RCRequiredFieldValidator" runat="server" ControlToValidate="RCTextBox" Display="Dynamic" ErrorMessage="Není vyplněno rodné číslo." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:RegularExpressionValidator ID="RCRegularExpressionValidator" runat="server" ControlToValidate="RCTextBox" Display="Dynamic" ErrorMessage="Rodné číslo není ve správném formátu." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:CustomValidator ID="RCCustomValidator" runat="server" ControlToValidate="RCTextBox" Display="Dynamic" ErrorMessage="Rodné číslo není platné." ValidationGroup="SubjectTypePanelLocalFO" OnServerValidate="RCCustomValidator_ServerValidate" />
         </td>
     </tr>
     <tr>
         <td>Příjmení</td>
         <td>
             <fw:TextBox ID="SurnameTextBox" runat="server" />
-            <asp:RequiredFieldValidator ID="SurnameRequiredFieldValidator" runat="server" ControlToValidate="SurnameTextBox" Display="Dynamic" Text="*" ErrorMessage="Není vyplněno příjmení." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:RequiredFieldValidator ID="SurnameRequiredFieldValidator" runat="server" ControlToValidate="SurnameTextBox" Display="Dynamic" ErrorMessage="Není vyplněno příjmení." ValidationGroup="SubjectTypePanelLocalFO" />
         </td>
     </tr>
     <tr>
         <td>Jméno</td>
         <td>
             <fw:TextBox ID="ForenameTextBox" runat="server" />
-            <asp:RequiredFieldValidator ID="ForenameRequiredFieldValidator" runat="server" ControlToValidate="ForenameTextBox" Display="Dynamic" Text="*" ErrorMessage="Není vyplněno jméno." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:RequiredFieldValidator ID="ForenameRequiredFieldValidator" runat="server" ControlToValidate="ForenameTextBox" Display="Dynamic" ErrorMessage="Není vyplněno jméno." ValidationGroup="SubjectTypePanelLocalFO" />
         </td>
     </tr>
     <tr>
@@ -46,7 +46,7 @@
         <td>Datum narození</td>
         <td>
             <fw:TextBox ID="BirthDateTextBox" runat="server" />
-            <asp:RegularExpressionValidator ID="BirthDateRegularExpressionValidator" runat="server" ControlToValidate="BirthDateTextBox" Display="Dynamic" Text="*" ErrorMessage="Datum narození není ve správném formátu." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:RegularExpressionValidator ID="BirthDateRegularExpressionValidator" runat="server" ControlToValidate="BirthDateTextBox" Display="Dynamic" ErrorMessage="Datum narození není ve správném formátu." ValidationGroup="SubjectTypePanelLocalFO" />
         </td>
     </tr>
 </table>

@@ -4,22 +4,22 @@
         <td>IČ</td>
         <td>
             <fw:TextBox ID="ICTextBox" runat="server" />
-            <asp:RequiredFieldValidator ID="ICRequiredFieldValidator" runat="server" ControlToValidate="ICTextBox" Display="Dynamic" Text="*" ErrorMessage="Není vyplněno IČ." ValidationGroup="SubjectTypePanelLocalPO" />
-            <asp:RegularExpressionValidator ID="ICRegularExpressionValidator" runat="server" ControlToValidate="ICTextBox" Display="Dynamic" Text="*" ErrorMessage="IČ není ve správném formátu." ValidationGroup="SubjectTypePanelLocalPO" />
+            <asp:RequiredFieldValidator ID="ICRequiredFieldValidator" runat="server" ControlToValidate="ICTextBox" Display="Dynamic" ErrorMessage="Není vyplněno IČ." ValidationGroup="SubjectTypePanelLocalPO" />
+            <asp:RegularExpressionValidator ID="ICRegularExpressionValidator" runat="server" ControlToValidate="ICTextBox" Display="Dynamic" ErrorMessage="IČ není ve správném formátu." ValidationGroup="SubjectTypePanelLocalPO" />
         </td>
     </tr>
     <tr>
         <td><asp:Label ID="RCLabel" runat="server" Text="Rodné číslo" /></td>
         <td>
             <fw:TextBox ID="RCTextBox" runat="server" />
-            <asp:RegularExpressionValidator ID="RCRegularExpressionValidator" runat="server" ControlToValidate="RCTextBox" Display="Dynamic" Text="*" ErrorMessage="Rodné číslo není ve správném formátu." ValidationGroup="SubjectTypePanelLocalPO" />
+            <asp:RegularExpressionValidator ID="RCRegularExpressionValidator" runat="server" ControlToValidate="RCTextBox" Display="Dynamic" ErrorMessage="Rodné číslo není ve správném formátu." ValidationGroup="SubjectTypePanelLocalPO" />
         </td>
     </tr>
     <tr>
         <td>Obchodní název</td>
         <td>
             <fw:TextBox ID="TradenameTextBox" runat="server" />
-            <asp:RequiredFieldValidator ID="TradenameRequiredFieldValidator" runat="server" ControlToValidate="TradenameTextBox" Display="Dynamic" Text="*" ErrorMessage="Není vyplněn obchodní název." ValidationGroup="SubjectTypePanelLocalPO" />
+            <asp:RequiredFieldValidator ID="TradenameRequiredFieldValidator" runat="server" ControlToValidate="TradenameTextBox" Display="Dynamic" ErrorMessage="Není vyplněn obchodní název." ValidationGroup="SubjectTypePanelLocalPO" />
         </td>
     </tr>
     <tr>
@@ -28,7 +28,7 @@
             <fw:DropDownList ID="LegalFormDropDownList" runat="server" AppendDataBoundItems="true" DataTextField="Name" DataValueField="Code">
                 <asp:ListItem Value="NONE" Text="" />
             </fw:DropDownList>
-            <asp:RequiredFieldValidator ID="LegalFormRequiredFieldValidator" runat="server" ControlToValidate="LegalFormDropDownList" InitialValue="NONE" Display="Dynamic" Text="*" ErrorMessage="Není vybrána právní forma." ValidationGroup="SubjectTypePanelLocalPO" />
+            <asp:RequiredFieldValidator ID="LegalFormRequiredFieldValidator" runat="server" ControlToValidate="LegalFormDropDownList" InitialValue="NONE" Display="Dynamic" ErrorMessage="Není vybrána právní forma." ValidationGroup="SubjectTypePanelLocalPO" />
         </td>
     </tr>
     <tr>

@@ -68,21 +68,24 @@ namespace Framework.Web.UI.WebControls
             SelectOriginal();
         }
 
+        /// <summary>
+        /// Mono marks a disabled list with a class only, so the attribute is written here for a
+        /// disabled list too.
+        /// </summary>
         protected override void Render(HtmlTextWriter writer)
         {
-            if (ReadOnly && Enabled)
+            if (ReadOnly || !IsEnabled)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Disabled, "disabled");
-                base.Render(writer);
+            }
+            base.Render(writer);
+            if (ReadOnly && IsEnabled)
+            {
                 writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");
                 writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, SelectedValue);
                 writer.RenderBeginTag(HtmlTextWriterTag.Input);
                 writer.RenderEndTag();
-            }
-            else
-            {
-                base.Render(writer);
             }
         }
     }

@@ -158,7 +158,7 @@ namespace SubjectDirectory.Base.BusinessLogic
                             subject.Id, attribute.Attribute.Id, attribute.Value, validTo);
                         attribute.Id = LastId(connection);
                     }
-                    else if (attribute.IsStored && attribute.IsModified)
+                    else if (attribute.IsStored && (attribute.IsModified || !attribute.IsValid))
                     {
                         Execute(connection, "UPDATE SubjectAttribute SET Value = @p0, IsValid = @p1, ValidTo = @p2 WHERE Id = @p3",
                             attribute.Value, attribute.IsValid, validTo, attribute.Id);
