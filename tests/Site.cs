@@ -186,11 +186,7 @@ public class Browser
     }
 
     /// <summary>The class of the grid row that shows the text, or null.</summary>
-    public string RowClass(string text)
-    {
-        var row = Regex.Match(Page, "<tr class=\"([^\"]*)\">\\s*<td>" + Regex.Escape(text) + "</td>");
-        return row.Success ? row.Groups[1].Value : null;
-    }
+    public string RowClass(string text) => Row(text) is string row ? Attribute(row, "class") : null;
 
     /// <summary>The grid row that shows the text, or null.</summary>
     public string Row(string text)
