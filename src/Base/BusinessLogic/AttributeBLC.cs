@@ -33,7 +33,10 @@ namespace SubjectDirectory.Base.BusinessLogic
             return Read(WorkDB.Query(Select + "WHERE CategoryId = @p0 AND (IsValid = 1 OR @p1 = 0) ORDER BY Name", category.Id, onlyValid));
         }
 
-        private static List<Attribute> Read(List<object[]> rows)
+        /// <summary>
+        /// Attributes from rows that start with Id, Code, Name and ValidatorRegex.
+        /// </summary>
+        internal static List<Attribute> Read(List<object[]> rows)
         {
             return rows.ConvertAll(row => new Attribute
             {

@@ -38,13 +38,13 @@ namespace SubjectDirectory.Base.BusinessLogic
                 SubjectType = row[5] is string ? SubjectTypeBLC.Instance.Get((string)row[5]) : null
             };
 
-            foreach (object[] attributeRow in WorkDB.Query("SELECT sa.Id, a.Code, sa.Value FROM SubjectAttribute sa JOIN Attribute a ON a.Id = sa.AttributeId WHERE sa.SubjectId = @p0 AND sa.IsValid = 1 ORDER BY sa.Id", subject.Id))
+            foreach (object[] attributeRow in WorkDB.Query("SELECT a.Id, a.Code, a.Name, a.ValidatorRegex, sa.Id, sa.Value FROM SubjectAttribute sa JOIN Attribute a ON a.Id = sa.AttributeId WHERE sa.SubjectId = @p0 AND sa.IsValid = 1 ORDER BY sa.Id", subject.Id))
             {
                 subject.Attributes.Add(new SubjectAttribute
                 {
-                    Id = Convert.ToInt32(attributeRow[0]),
-                    Attribute = AttributeBLC.Instance.Get((string)attributeRow[1]),
-                    Value = (string)attributeRow[2],
+                    Id = Convert.ToInt32(attributeRow[4]),
+                    Attribute = AttributeBLC.Read(new List<object[]> { attributeRow })[0],
+                    Value = (string)attributeRow[5],
                     IsStored = true
                 });
             }
