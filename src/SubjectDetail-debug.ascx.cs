@@ -240,6 +240,7 @@ namespace SubjectDirectory.WebUserControl
             ResidenceAddress.LoadData();
             IdentityDocument.LoadData();
             BeneficialOwner.LoadData();
+            SubjectAttribute.LoadData();
 
             if (ConfigurationManager.AppSettings["WorkDBDisconnected"] != "true")
             {

@@ -56,6 +56,7 @@ public class GridTests(Site site)
         Assert.EndsWith("_del", browser.RowClass("Subsegment"));
 
         browser.Post("SaveButton");
+        Assert.Null(browser.Row("Subsegment"));
         browser = site.Browser();
         browser.Get("Web/DisplaySubjectDetail.aspx?SubjectId=" + id);
         Assert.Equal("SME", browser.Value("SubjectDetail$SegmentTextBox"));

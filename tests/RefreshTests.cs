@@ -10,7 +10,7 @@ public class RefreshTests(Site site)
     [Fact]
     public void RefreshTakesOverTheCrmRecord()
     {
-        int id = site.WorkDb.AddSubject("ForeignPO", "1-CRM", "Old Name", "ACTIVE", "Tradename", "Old", "Country", "DE", "Segment", "Corporate");
+        int id = site.WorkDb.AddSubject("ForeignPO", "1-CRM", "Old Name", "ACTIVE", "Tradename", "Old", "Country", "DE", "Segment", "Corporate", "LEI", "LEI-1");
         site.ExternalDb.Query("INSERT INTO CrmRecord (IdentifierCode, Identifier, Name, Status) VALUES ('SubjectIdentifier.SIEBEL', '1-CRM', 'New Name', 'INACTIVE')");
         site.ExternalDb.Query("INSERT INTO CrmRecordAttribute SELECT Id, 'Segment', 'Retail' FROM CrmRecord WHERE Identifier = '1-CRM'");
         var browser = site.Browser();
@@ -25,6 +25,12 @@ public class RefreshTests(Site site)
         Assert.Equal("New Name", site.WorkDb.Query("SELECT Name FROM Subject WHERE Id = @p0", id)[0][0]);
         Assert.Equal("Retail", site.WorkDb.Value(id, "Segment"));
         Assert.Equal("Old", site.WorkDb.Value(id, "Tradename"));
+        Assert.Contains("<td>Retail</td>", browser.Row("Segment"));
+
+        // The attributes grid holds the refreshed subject's objects: Tradename, Country, Segment, LEI.
+        browser.Post(D + "SubjectAttribute$SubjectAttributeGrid|Delete$3");
+        browser.Post("SaveButton");
+        Assert.Equal(0L, site.WorkDb.Attribute(id, "LEI").Single()[2]);
         browser = site.Browser();
         browser.Get("Web/DisplaySubjectDetail.aspx?SubjectId=" + id);
         Assert.Equal("Retail", browser.Value(D + "SegmentTextBox"));
