@@ -23,13 +23,13 @@ namespace SubjectDirectory.WebUserControl
         }
 
         /// <summary>
-        /// The list lives in Session under a fixed key, so it survives postbacks but is shared by
-        /// every instance of this control in the same session.
+        /// The list lives in Session under the subject's id, so it survives postbacks and each
+        /// subject open in the session keeps its own.
         /// </summary>
         private List<Document> IdentityDocumentList
         {
-            get { return (List<Document>)Session["IdentityDocumentList"]; }
-            set { Session["IdentityDocumentList"] = value; }
+            get { return (List<Document>)Session["IdentityDocumentList" + (ActualSubject != null ? ActualSubject.Id : 0)]; }
+            set { Session["IdentityDocumentList" + (ActualSubject != null ? ActualSubject.Id : 0)] = value; }
         }
 
         #region ISubjectDetailControl memebers implementation

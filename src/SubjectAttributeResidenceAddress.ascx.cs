@@ -62,21 +62,20 @@ namespace SubjectDirectory.WebUserControl
         }
 
         /// <summary>
-        /// Fields combine with the panel flags: a field already disabled or read-only in markup
-        /// stays so whatever Enabled and ReadOnly are set to.
+        /// Fields take the panel flags on every request, so a later request can enable them again.
         /// </summary>
         private void OnPreRender(object sender, EventArgs e)
         {
-            this.StreetTextBox.Enabled &= this.Enabled;
-            this.StreetTextBox.ReadOnly |= this.ReadOnly;
-            this.HouseNumberTextBox.Enabled &= this.Enabled;
-            this.HouseNumberTextBox.ReadOnly |= this.ReadOnly;
-            this.PostalCodeTextBox.Enabled &= this.Enabled;
-            this.PostalCodeTextBox.ReadOnly |= this.ReadOnly;
-            this.CityTextBox.Enabled &= this.Enabled;
-            this.CityTextBox.ReadOnly |= this.ReadOnly;
-            this.CountryDropDownList.Enabled &= this.Enabled;
-            this.CountryDropDownList.ReadOnly |= this.ReadOnly;
+            this.StreetTextBox.Enabled = this.Enabled;
+            this.StreetTextBox.ReadOnly = this.ReadOnly;
+            this.HouseNumberTextBox.Enabled = this.Enabled;
+            this.HouseNumberTextBox.ReadOnly = this.ReadOnly;
+            this.PostalCodeTextBox.Enabled = this.Enabled;
+            this.PostalCodeTextBox.ReadOnly = this.ReadOnly;
+            this.CityTextBox.Enabled = this.Enabled;
+            this.CityTextBox.ReadOnly = this.ReadOnly;
+            this.CountryDropDownList.Enabled = this.Enabled;
+            this.CountryDropDownList.ReadOnly = this.ReadOnly;
         }
 
         #endregion

@@ -185,10 +185,9 @@ namespace SubjectDirectory.WebUserControl
             {
                 if (ActualSubject != null && ActualSubject.SubjectType != null)
                 {
-                    // &= and |= keep the list disabled or read-only if markup or earlier code
-                    // already made it so.
-                    SubjectTypeDropDownList.Enabled &= Enabled;
-                    SubjectTypeDropDownList.ReadOnly |= ReadOnly;
+                    // Set on every request, so a later request can enable the list again.
+                    SubjectTypeDropDownList.Enabled = Enabled;
+                    SubjectTypeDropDownList.ReadOnly = ReadOnly;
                     // The first entry is the empty choice. Disabling it means a subject that
                     // already has a type cannot be set back to no type.
                     SubjectTypeDropDownList.Items[0].Enabled = false;
@@ -351,7 +350,7 @@ namespace SubjectDirectory.WebUserControl
 
         /// <summary>
         /// In disconnected mode nothing is validated; otherwise the check is left to the active
-        /// type panel.
+        /// type panel, if there is one.
         /// </summary>
         public void Validate()
         {
@@ -360,7 +359,8 @@ namespace SubjectDirectory.WebUserControl
                 return;
             }
 
-            SubjectTypePanel.Validate();
+            if (SubjectTypePanel != null)
+                SubjectTypePanel.Validate();
         }
 
         /// <summary>
@@ -488,13 +488,17 @@ namespace SubjectDirectory.WebUserControl
         #region Session
 
         /// <summary>
-        /// Kept in session so it survives postbacks. Every control in the session that uses this
-        /// key shares the same subject.
+        /// Kept in session so it survives postbacks, under the subject's id that the view state
+        /// keeps, so each subject open in the session keeps its own.
         /// </summary>
         public Subject ActualSubject
         {
-            get { return Session["ActualSubject"] as Subject; }
-            set { Session["ActualSubject"] = value; }
+            get { return Session["ActualSubject" + ViewState["ActualSubjectId"]] as Subject; }
+            set
+            {
+                ViewState["ActualSubjectId"] = value != null ? value.Id : 0;
+                Session["ActualSubject" + ViewState["ActualSubjectId"]] = value;
+            }
         }
 
         /// <summary>

@@ -32,13 +32,13 @@ namespace SubjectDirectory.WebUserControl
         }
 
         /// <summary>
-        /// Shared Session key, as for the identity documents; the list persists across postbacks
-        /// until LoadData runs again.
+        /// Session key of the subject's id, as for the identity documents; the list persists across
+        /// postbacks until LoadData runs again.
         /// </summary>
         private List<cz.belletix.ISRCorporateBase.BeneficialOwnerDetail> BeneficialOwnerList
         {
-            get { return (List<cz.belletix.ISRCorporateBase.BeneficialOwnerDetail>)Session["BeneficialOwnerList"]; }
-            set { Session["BeneficialOwnerList"] = value; }
+            get { return (List<cz.belletix.ISRCorporateBase.BeneficialOwnerDetail>)Session["BeneficialOwnerList" + (ActualSubject != null ? ActualSubject.Id : 0)]; }
+            set { Session["BeneficialOwnerList" + (ActualSubject != null ? ActualSubject.Id : 0)] = value; }
         }
 
         #endregion

@@ -92,13 +92,13 @@ namespace SubjectDirectory.WebUserControl
         #region Session
 
         /// <summary>
-        /// A fixed session key, so two instances in one session share and overwrite the same list.
+        /// Kept in session under the subject's id, so each subject open in the session keeps its own.
         /// </summary>
         private List<SubjectAttribute> SubjectAttributeList
         {
-            get { return (List<SubjectAttribute>)Session["SubjectAttributeList"]; }
+            get { return (List<SubjectAttribute>)Session["SubjectAttributeList" + (ActualSubject != null ? ActualSubject.Id : 0)]; }
             
-            set { Session["SubjectAttributeList"] = value; }
+            set { Session["SubjectAttributeList" + (ActualSubject != null ? ActualSubject.Id : 0)] = value; }
         }
 
         #endregion

@@ -80,7 +80,7 @@ namespace SubjectDirectory.WebUserControl
         private void OnPreRender(object sender, EventArgs e)
         {
             //Lock
-            SubjectIdentifierInputTable.Visible &= this.Enabled && !this.ReadOnly;
+            SubjectIdentifierInputTable.Visible = this.Enabled && !this.ReadOnly;
 
             //Data bind
             SubjectIdentifierGrid.DataSource = SubjectIdentifierList;
@@ -97,10 +97,10 @@ namespace SubjectDirectory.WebUserControl
 
         private List<SubjectAttribute> SubjectIdentifierList
         {
-            // Kept in session so the list survives postbacks; it is shared by every instance of
-            // this control in the same session.
-            get { return (List<SubjectAttribute>)Session["SubjectIdentifierList"]; }
-            set { Session["SubjectIdentifierList"] = value; }
+            // Kept in session so the list survives postbacks, under the subject's id so that each
+            // subject open in the session keeps its own.
+            get { return (List<SubjectAttribute>)Session["SubjectIdentifierList" + (ActualSubject != null ? ActualSubject.Id : 0)]; }
+            set { Session["SubjectIdentifierList" + (ActualSubject != null ? ActualSubject.Id : 0)] = value; }
         }
 
         #endregion

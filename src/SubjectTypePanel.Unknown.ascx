@@ -47,6 +47,7 @@
         <td>
             <fw:TextBox ID="BirthDateTextBox" runat="server" />
             <asp:RegularExpressionValidator ID="BirthDateRegularExpressionValidator" runat="server" ControlToValidate="BirthDateTextBox" Display="Dynamic" ErrorMessage="Datum narození není ve správném formátu." ValidationGroup="SubjectTypePanelLocalFO" />
+            <asp:CompareValidator ID="BirthDateCompareValidator" runat="server" ControlToValidate="BirthDateTextBox" Operator="DataTypeCheck" Type="Date" Display="Dynamic" ErrorMessage="Datum narození není platné." ValidationGroup="SubjectTypePanelLocalFO" />
         </td>
     </tr>
     <tr>

@@ -67,24 +67,24 @@ namespace SubjectDirectory.WebUserControl
         }
 
         /// <summary>
-        /// Panel flags can only narrow what markup allows: Enabled is ANDed, ReadOnly is ORed.
+        /// The fields take the panel flags on every request, so a later request can enable them again.
         /// </summary>
         protected void OnPreRender(object sender, EventArgs e)
         {
-            this.ICTextBox.Enabled &= this.Enabled;
-            this.ICTextBox.ReadOnly |= this.ReadOnly;
-            this.RCTextBox.Enabled &= this.Enabled;
-            this.RCTextBox.ReadOnly |= this.ReadOnly;
-            this.TradenameTextBox.Enabled &= this.Enabled;
-            this.TradenameTextBox.ReadOnly |= this.ReadOnly;
-            this.LegalFormDropDownList.Enabled &= this.Enabled;
-            this.LegalFormDropDownList.ReadOnly |= this.ReadOnly;
-            this.RegistrationCourtDropDownList.Enabled &= this.Enabled;
-            this.RegistrationCourtDropDownList.ReadOnly |= this.ReadOnly;
-            this.RegistrationFileCoverSectionTextBox.Enabled &= this.Enabled;
-            this.RegistrationFileCoverSectionTextBox.ReadOnly |= this.ReadOnly;
-            this.RegistrationFileCoverNumberTextBox.Enabled &= this.Enabled;
-            this.RegistrationFileCoverNumberTextBox.ReadOnly |= this.ReadOnly;
+            this.ICTextBox.Enabled = this.Enabled;
+            this.ICTextBox.ReadOnly = this.ReadOnly;
+            this.RCTextBox.Enabled = this.Enabled;
+            this.RCTextBox.ReadOnly = this.ReadOnly;
+            this.TradenameTextBox.Enabled = this.Enabled;
+            this.TradenameTextBox.ReadOnly = this.ReadOnly;
+            this.LegalFormDropDownList.Enabled = this.Enabled;
+            this.LegalFormDropDownList.ReadOnly = this.ReadOnly;
+            this.RegistrationCourtDropDownList.Enabled = this.Enabled;
+            this.RegistrationCourtDropDownList.ReadOnly = this.ReadOnly;
+            this.RegistrationFileCoverSectionTextBox.Enabled = this.Enabled;
+            this.RegistrationFileCoverSectionTextBox.ReadOnly = this.ReadOnly;
+            this.RegistrationFileCoverNumberTextBox.Enabled = this.Enabled;
+            this.RegistrationFileCoverNumberTextBox.ReadOnly = this.ReadOnly;
         }
 
 		#endregion

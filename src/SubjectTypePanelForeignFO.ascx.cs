@@ -82,22 +82,22 @@ namespace SubjectDirectory.WebUserControl
         protected void OnPreRender(object sender, EventArgs e)
         {
             //Lock
-            RCTextBox.Enabled &= Enabled;
-            RCTextBox.ReadOnly |= ReadOnly;
-            SurnameTextBox.Enabled &= Enabled;
-            SurnameTextBox.ReadOnly |= ReadOnly;
-            ForenameTextBox.Enabled &= Enabled;
-            ForenameTextBox.ReadOnly |= ReadOnly;
-            TitleBeforeTextBox.Enabled &= Enabled;
-            TitleBeforeTextBox.ReadOnly |= ReadOnly;
-            TitleAfterTextBox.Enabled &= Enabled;
-            TitleAfterTextBox.ReadOnly |= ReadOnly;
-            SexDropDownList.Enabled &= Enabled;
-            SexDropDownList.ReadOnly |= ReadOnly;
-            BirthDateTextBox.Enabled &= Enabled;
-            BirthDateTextBox.ReadOnly |= ReadOnly;
-            CountryDropDownList.Enabled &= Enabled;
-            CountryDropDownList.ReadOnly |= ReadOnly;
+            RCTextBox.Enabled = Enabled;
+            RCTextBox.ReadOnly = ReadOnly;
+            SurnameTextBox.Enabled = Enabled;
+            SurnameTextBox.ReadOnly = ReadOnly;
+            ForenameTextBox.Enabled = Enabled;
+            ForenameTextBox.ReadOnly = ReadOnly;
+            TitleBeforeTextBox.Enabled = Enabled;
+            TitleBeforeTextBox.ReadOnly = ReadOnly;
+            TitleAfterTextBox.Enabled = Enabled;
+            TitleAfterTextBox.ReadOnly = ReadOnly;
+            SexDropDownList.Enabled = Enabled;
+            SexDropDownList.ReadOnly = ReadOnly;
+            BirthDateTextBox.Enabled = Enabled;
+            BirthDateTextBox.ReadOnly = ReadOnly;
+            CountryDropDownList.Enabled = Enabled;
+            CountryDropDownList.ReadOnly = ReadOnly;
         }
 
         #endregion Events subscribed (SubjectTypePanel_ForeignFO)

@@ -77,12 +77,12 @@ namespace SubjectDirectory.WebUserControl
         protected void OnPreRender(object sender, EventArgs e)
         {
             //Lock
-            ICTextBox.Enabled &= this.Enabled;
-            ICTextBox.ReadOnly |= this.ReadOnly;
-            TradenameTextBox.Enabled &= this.Enabled;
-            TradenameTextBox.ReadOnly |= this.ReadOnly;
-            CountryDropDownList.Enabled &= this.Enabled;
-            CountryDropDownList.ReadOnly |= this.ReadOnly;
+            ICTextBox.Enabled = this.Enabled;
+            ICTextBox.ReadOnly = this.ReadOnly;
+            TradenameTextBox.Enabled = this.Enabled;
+            TradenameTextBox.ReadOnly = this.ReadOnly;
+            CountryDropDownList.Enabled = this.Enabled;
+            CountryDropDownList.ReadOnly = this.ReadOnly;
         }
 
         #endregion Events subscribed (SubjectTypePanel_ForeignPO)

@@ -35,14 +35,14 @@ namespace SubjectDirectory.WebUserControl
         {
             if (!Page.IsPostBack)
             {
-                // With the work database disconnected, the RC pattern is not loaded from the
-                // attribute definition and no subject data is bound.
+                // With the work database disconnected, the RC and birth date patterns are not loaded
+                // from the attribute definitions and no subject data is bound.
                 if (ConfigurationManager.AppSettings["WorkDBDisconnected"] != "true")
                 {
-                    // The RC pattern comes from the attribute definition, so changing it there
+                    // The patterns come from the attribute definitions, so changing them there
                     // changes what this form accepts.
                     RCRegularExpressionValidator.ValidationExpression = AttributeBLC.Instance.Get("RC").ValidatorRegex.ToString();
-                    BirthDateRegularExpressionValidator.Enabled = false;
+                    BirthDateRegularExpressionValidator.ValidationExpression = AttributeBLC.Instance.Get("BirthDate").ValidatorRegex.ToString();
                 }
                 LoadData();
             }
@@ -50,29 +50,29 @@ namespace SubjectDirectory.WebUserControl
 
         protected void OnPreRender(object sender, EventArgs e)
         {
-            // The panel flags can only narrow what the markup set: a box disabled or read-only in
-            // markup stays so whatever Enabled and ReadOnly say.
-            RCTextBox.Enabled &= this.Enabled;
-            RCTextBox.ReadOnly |= this.ReadOnly;
+            // The boxes take the panel flags on every request, so a later request can enable them
+            // again.
+            RCTextBox.Enabled = this.Enabled;
+            RCTextBox.ReadOnly = this.ReadOnly;
 
-            SurnameTextBox.Enabled &= this.Enabled;
-            SurnameTextBox.ReadOnly |= this.ReadOnly;
-            ForenameTextBox.Enabled &= this.Enabled;
-            ForenameTextBox.ReadOnly |= this.ReadOnly;
-            TitleBeforeTextBox.Enabled &= this.Enabled;
-            TitleBeforeTextBox.ReadOnly |= this.ReadOnly;
-            TitleAfterTextBox.Enabled &= this.Enabled;
-            TitleAfterTextBox.ReadOnly |= this.ReadOnly;
+            SurnameTextBox.Enabled = this.Enabled;
+            SurnameTextBox.ReadOnly = this.ReadOnly;
+            ForenameTextBox.Enabled = this.Enabled;
+            ForenameTextBox.ReadOnly = this.ReadOnly;
+            TitleBeforeTextBox.Enabled = this.Enabled;
+            TitleBeforeTextBox.ReadOnly = this.ReadOnly;
+            TitleAfterTextBox.Enabled = this.Enabled;
+            TitleAfterTextBox.ReadOnly = this.ReadOnly;
 
-            SexDropDownList.Enabled &= this.Enabled;
-            SexDropDownList.ReadOnly |= this.ReadOnly;
+            SexDropDownList.Enabled = this.Enabled;
+            SexDropDownList.ReadOnly = this.ReadOnly;
 
-            BirthDateTextBox.Enabled &= this.Enabled;
-            BirthDateTextBox.ReadOnly |= this.ReadOnly;
+            BirthDateTextBox.Enabled = this.Enabled;
+            BirthDateTextBox.ReadOnly = this.ReadOnly;
 
             // The RC lookup button is shown only when the panel is editable, because it writes
             // into the birth date and sex fields.
-            RCImageButton.Visible &= Enabled && !ReadOnly;
+            RCImageButton.Visible = Enabled && !ReadOnly;
         }
 
         public void InitPanel(ISubjectDetail subjectDetail)

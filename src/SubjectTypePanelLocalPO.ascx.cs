@@ -53,22 +53,22 @@ namespace SubjectDirectory.WebUserControl
 
         protected void OnPreRender(object sender, EventArgs e)
         {
-            ICTextBox.Enabled &= this.Enabled;
-            ICTextBox.ReadOnly |= this.ReadOnly;
+            ICTextBox.Enabled = this.Enabled;
+            ICTextBox.ReadOnly = this.ReadOnly;
 
-            RCTextBox.Enabled &= this.Enabled;
-            RCTextBox.ReadOnly |= this.ReadOnly;
+            RCTextBox.Enabled = this.Enabled;
+            RCTextBox.ReadOnly = this.ReadOnly;
 
-            TradenameTextBox.Enabled &= this.Enabled;
-            TradenameTextBox.ReadOnly |= this.ReadOnly;
-            LegalFormDropDownList.Enabled &= this.Enabled;
-            LegalFormDropDownList.ReadOnly |= this.ReadOnly;
-            RegistrationCourtDropDownList.Enabled &= this.Enabled;
-            RegistrationCourtDropDownList.ReadOnly |= this.ReadOnly;
-            RegistrationFileCoverSectionTextBox.Enabled &= this.Enabled;
-            RegistrationFileCoverSectionTextBox.ReadOnly |= this.ReadOnly;
-            RegistrationFileCoverNumberTextBox.Enabled &= this.Enabled;
-            RegistrationFileCoverNumberTextBox.ReadOnly |= this.ReadOnly;
+            TradenameTextBox.Enabled = this.Enabled;
+            TradenameTextBox.ReadOnly = this.ReadOnly;
+            LegalFormDropDownList.Enabled = this.Enabled;
+            LegalFormDropDownList.ReadOnly = this.ReadOnly;
+            RegistrationCourtDropDownList.Enabled = this.Enabled;
+            RegistrationCourtDropDownList.ReadOnly = this.ReadOnly;
+            RegistrationFileCoverSectionTextBox.Enabled = this.Enabled;
+            RegistrationFileCoverSectionTextBox.ReadOnly = this.ReadOnly;
+            RegistrationFileCoverNumberTextBox.Enabled = this.Enabled;
+            RegistrationFileCoverNumberTextBox.ReadOnly = this.ReadOnly;
         }
 
         public void InitPanel(ISubjectDetail subjectDetail)

@@ -89,26 +89,28 @@ namespace SubjectDirectory.WebUserControl
         protected void OnPreRender(object sender, EventArgs e)
 #pragma warning restore IDE0060
         {
-            // These can only narrow what the markup set, with &= and |=. The panel never
-            // re-enables or unlocks a control that was disabled or read-only already.
-            RCTextBox.Enabled &= Enabled;
-            RCTextBox.ReadOnly |= ReadOnly;
-            SurnameTextBox.Enabled &= Enabled;
-            SurnameTextBox.ReadOnly |= ReadOnly;
-            ForenameTextBox.Enabled &= Enabled;
-            ForenameTextBox.ReadOnly |= ReadOnly;
-            TitleBeforeTextBox.Enabled &= Enabled;
-            TitleBeforeTextBox.ReadOnly |= ReadOnly;
-            TitleAfterTextBox.Enabled &= Enabled;
-            TitleAfterTextBox.ReadOnly |= ReadOnly;
-            SexDropDownList.Enabled &= Enabled;
-            SexDropDownList.ReadOnly |= ReadOnly;
-            BirthDateTextBox.Enabled &= Enabled;
-            BirthDateTextBox.ReadOnly |= ReadOnly;
+            // These take the panel flags on every request, so a later request can enable or unlock
+            // them again.
+            RCTextBox.Enabled = Enabled;
+            RCTextBox.ReadOnly = ReadOnly;
+            SurnameTextBox.Enabled = Enabled;
+            SurnameTextBox.ReadOnly = ReadOnly;
+            ForenameTextBox.Enabled = Enabled;
+            ForenameTextBox.ReadOnly = ReadOnly;
+            TitleBeforeTextBox.Enabled = Enabled;
+            TitleBeforeTextBox.ReadOnly = ReadOnly;
+            TitleAfterTextBox.Enabled = Enabled;
+            TitleAfterTextBox.ReadOnly = ReadOnly;
+            SexDropDownList.Enabled = Enabled;
+            SexDropDownList.ReadOnly = ReadOnly;
+            BirthDateTextBox.Enabled = Enabled;
+            BirthDateTextBox.ReadOnly = ReadOnly;
+            BirthPlaceTextBox.Enabled = Enabled;
+            BirthPlaceTextBox.ReadOnly = ReadOnly;
 
             // The fill button is hidden whenever editing isn't possible, since it would overwrite
             // birth date and sex.
-            RCImageButton.Visible &= Enabled && !ReadOnly;
+            RCImageButton.Visible = Enabled && !ReadOnly;
         }
 
         #endregion

@@ -37,6 +37,25 @@ public class GridTests(Site site)
     }
 
     [Fact]
+    public void TabsOfOneSessionKeepTheirOwnSubjects()
+    {
+        int first = site.WorkDb.AddSubject("ForeignPO", "1-TAB1", "Tab1", "ACTIVE", "Tradename", "Tab1", "Country", "DE", "SubjectIdentifier.TIGER", "1111");
+        int second = site.WorkDb.AddSubject("ForeignPO", "1-TAB2", "Tab2", "ACTIVE", "Tradename", "Tab2", "Country", "DE", "SubjectIdentifier.TIGER", "2222");
+        var browser = site.Browser();
+        browser.Get("Web/DisplaySubjectDetail.aspx?SubjectId=" + first);
+        browser.Tab().Get("Web/DisplaySubjectDetail.aspx?SubjectId=" + second);
+
+        browser.Post(I + "SubjectIdentifierGrid|Delete$0");
+        Assert.Contains("<td>1111</td>", browser.Row("TIGER"));
+
+        browser.Post("SaveButton", ("SubjectDetail$ForeignPO$TradenameTextBox", "Tab1 New"));
+        Assert.Equal("Tab1 New", site.WorkDb.Value(first, "Tradename"));
+        Assert.Null(site.WorkDb.Value(first, "SubjectIdentifier.TIGER"));
+        Assert.Equal("Tab2", site.WorkDb.Value(second, "Tradename"));
+        Assert.Equal("2222", site.WorkDb.Value(second, "SubjectIdentifier.TIGER"));
+    }
+
+    [Fact]
     public void AttributesAreAddedDeletedAndStoredOnSave()
     {
         int id = site.WorkDb.AddSubject("ForeignPO", "1-ATTR", "Attr", "ACTIVE", "Tradename", "Attr", "Country", "DE", "Subsegment", "Large");

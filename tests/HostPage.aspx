@@ -12,6 +12,12 @@
             SubjectDetail.LoadSubject(Request.QueryString["Source"], Request.QueryString["Id"]);
     }
 
+    protected void EditButton_Click(object sender, EventArgs e)
+    {
+        SubjectDetail.Enabled = true;
+        SubjectDetail.ReadOnly = false;
+    }
+
     protected void SaveButton_Click(object sender, EventArgs e)
     {
         SubjectDirectory.Model.MessageList messages;
@@ -22,6 +28,7 @@
 <body>
     <form id="form1" runat="server">
         <sd:SubjectDetail ID="SubjectDetail" runat="server" />
+        <asp:Button ID="EditButton" runat="server" Text="Upravit" OnClick="EditButton_Click" />
         <asp:Button ID="SaveButton" runat="server" Text="Uložit" OnClick="SaveButton_Click" />
         <asp:Label ID="Result" runat="server" />
     </form>

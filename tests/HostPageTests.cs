@@ -39,6 +39,17 @@ public class HostPageTests(Site site)
         Assert.DoesNotContain("SubjectIdentifierInputTable", browser.Page);
         Assert.Contains("RefreshButton", browser.Page);
 
+        browser.Post("EditButton");
+        fields = Regex.Matches(browser.Page, "<(input type=\"text\"|select)[^>]*ForeignPO[^>]*>").Select(match => match.Value).ToList();
+        Assert.Equal(3, fields.Count);
+        Assert.All(fields, field => Assert.DoesNotMatch("readonly=|disabled=", field));
+        Assert.Contains("SubjectIdentifierInputTable", browser.Page);
+
+        int unknown = site.WorkDb.AddSubject("Unknown", "1-SETU", "Set", "ACTIVE", "BirthPlace", "Brno");
+        browser = site.Browser();
+        browser.Get("HostPage.aspx?Source=&Id=" + unknown + "&ReadOnly=1");
+        Assert.Contains("readonly=", browser.Input(D + "Unknown$BirthPlaceTextBox"));
+
         browser = site.Browser();
         browser.Get("HostPage.aspx?Source=&Id=" + id + "&Enabled=0&DisableRefresh=1");
         fields = Regex.Matches(browser.Page, "<(input type=\"text\"|select)[^>]*ForeignPO[^>]*>").Select(match => match.Value).ToList();

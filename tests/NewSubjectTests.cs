@@ -1,3 +1,4 @@
+using System.Net;
 using Xunit;
 
 namespace SubjectDirectory.Tests;
@@ -14,6 +15,8 @@ public class NewSubjectTests(Site site)
         browser.Get("Web/DisplaySubjectDetail.aspx?SubjectId=999999");
         Assert.Equal("", browser.Selected("SubjectDetail$SubjectTypeDropDownList"));
         Assert.DoesNotContain("SubjectDetailPanel", browser.Page);
+        browser.Post("SaveButton");
+        Assert.Equal(HttpStatusCode.OK, browser.Status);
 
         browser.Post("SubjectDetail$SubjectTypeDropDownList|", ("SubjectDetail$SubjectTypeDropDownList", "LocalPO"));
         Assert.NotNull(browser.Input(P + "ICTextBox"));

@@ -94,5 +94,14 @@ public class SaveTests(Site site)
         browser.Post("SaveButton", (D + "LocalPO$ICTextBox", "87654321"), (D + "LocalPO$TradenameTextBox", "Valid"), (D + "LocalPO$RCTextBox", "85x"));
         Assert.Contains("Rodné číslo není ve správném formátu.", browser.Page);
         Assert.Equal("12345678", site.WorkDb.Value(id, "IC"));
+
+        int person = site.WorkDb.AddSubject("LocalFO", "1-VALIDFO", "Valid", "ACTIVE", "RC", "800101/1234", "Surname", "Valid", "Forename", "Jan");
+        browser.Get("Web/DisplaySubjectDetail.aspx?SubjectId=" + person);
+        browser.Post("SaveButton", (D + "LocalFO$BirthDateTextBox", "1980-03-05"));
+        Assert.Contains("Datum narození není ve správném formátu.", browser.Page);
+        Assert.Null(site.WorkDb.Value(person, "BirthDate"));
+        browser.Post("SaveButton", (D + "LocalFO$BirthDateTextBox", "31.2.1980"));
+        Assert.Contains("Datum narození není platné.", browser.Page);
+        Assert.Null(site.WorkDb.Value(person, "BirthDate"));
     }
 }

@@ -102,6 +102,11 @@ public class Browser
         client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(url) };
     }
 
+    private Browser(HttpClient client) => this.client = client;
+
+    /// <summary>Another tab of the same session.</summary>
+    public Browser Tab() => new Browser(client);
+
     public string Get(string path)
     {
         address = new Uri(client.BaseAddress, path);
