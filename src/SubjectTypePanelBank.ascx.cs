@@ -139,8 +139,8 @@ namespace SubjectDirectory.WebUserControl
 
             // For legal forms 101 to 108 an RC is mandatory and its absence is an error that
             // ignoreWarning cannot override; for other forms a filled RC is only a warning.
-            List<string> requiredIcLegalForms = new List<string> { "101", "102", "103", "104", "105", "106", "107", "108" };
-            if (requiredIcLegalForms.Contains(this.LegalFormDropDownList.SelectedValue))
+            List<string> requiredRcLegalForms = new List<string> { "101", "102", "103", "104", "105", "106", "107", "108" };
+            if (requiredRcLegalForms.Contains(this.LegalFormDropDownList.SelectedValue))
             {
                 if (string.IsNullOrEmpty(this.RCTextBox.Text.Trim()))
                 {

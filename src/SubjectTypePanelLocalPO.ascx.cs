@@ -136,7 +136,7 @@ namespace SubjectDirectory.WebUserControl
 
             // VALIDACE
 
-            List<string> noRCLegalFormCodes = new List<string>()
+            List<string> rcLegalFormCodes = new List<string>()
             {
                 "101", "102", "103", "104", "105", "106", "107",
                 "108"
@@ -144,20 +144,20 @@ namespace SubjectDirectory.WebUserControl
 
             // An RC is only expected for legal forms in this list; any other form with an RC gives
             // a warning.
-            if (!noRCLegalFormCodes.Contains(LegalFormDropDownList.SelectedValue) && !String.IsNullOrEmpty(RCTextBox.Text.Trim()))
+            if (!rcLegalFormCodes.Contains(LegalFormDropDownList.SelectedValue) && !String.IsNullOrEmpty(RCTextBox.Text.Trim()))
             {
                 isValid = ignoreWarning;
                 messages.Add(Message.MessageSeverity.Warning, "Je vyplněno rodné číslo, ale právní forma neodpovídá fyzické osobě.");
             }
 
-            List<string> requiredRegistrationCourtLegalFormCodes = new List<string>()
+            List<string> notRequiredRegistrationCourtLegalFormCodes = new List<string>()
             {
                 "101", "103", "105", "107"
             };
 
             // For legal forms outside this list, a missing registration court, section or number
             // each adds its own warning.
-            if (!requiredRegistrationCourtLegalFormCodes.Contains(LegalFormDropDownList.SelectedValue))
+            if (!notRequiredRegistrationCourtLegalFormCodes.Contains(LegalFormDropDownList.SelectedValue))
             {
                 // Index 0 is the empty choice of the court list.
                 if (RegistrationCourtDropDownList.SelectedIndex == 0)
