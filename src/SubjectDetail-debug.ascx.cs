@@ -90,18 +90,9 @@ namespace SubjectDirectory.WebUserControl
             SubjectTypePanelPlaceHolder.Controls.Clear();
             foreach (SubjectType subjectType in SubjectTypeBLC.Instance.GetList(true))
             {
-                Control control = null;
-
-                try
-                {
-                    // A type with Code "X" loads "SubjectTypePanel.X.ascx". A missing file makes
-                    // Init fail, so every listed type needs its panel.
-                    control = LoadControl(String.Format("{0}{1}{2}{3}", "SubjectTypePanel.", subjectType.Code, ".", "ascx"));
-                }
-                catch (Exception)
-                {
-                    throw;
-                }
+                // A type with Code "X" loads "SubjectTypePanel.X.ascx". A missing file makes Init
+                // fail, so every listed type needs its panel.
+                Control control = LoadControl("SubjectTypePanel." + subjectType.Code + ".ascx");
 
 
                 // Loaded controls that do not implement ISubjectDetailControl are left out. The ID
@@ -313,7 +304,7 @@ namespace SubjectDirectory.WebUserControl
                         if (!String.IsNullOrEmpty(objPrimaryCareBusiness.Name))
                         {
                             if (!String.IsNullOrEmpty(textPrimaryCareBusiness))
-                                textPrimaryCareBusiness += String.Format(" - ");
+                                textPrimaryCareBusiness += " - ";
                             textPrimaryCareBusiness += objPrimaryCareBusiness.Name;
                         }
                         PrimaryCareBusinessTextBox.OriginalText = textPrimaryCareBusiness;
@@ -326,7 +317,7 @@ namespace SubjectDirectory.WebUserControl
                         if (!String.IsNullOrEmpty(objPrimaryCareRiskAnalyst.Name))
                         {
                             if (!String.IsNullOrEmpty(textPrimaryCareRiskAnalyst))
-                                textPrimaryCareRiskAnalyst += String.Format(" - ");
+                                textPrimaryCareRiskAnalyst += " - ";
                             textPrimaryCareRiskAnalyst += objPrimaryCareRiskAnalyst.Name;
                         }
                         PrimaryCareRiskAnalystTextBox.OriginalText = textPrimaryCareRiskAnalyst;
@@ -339,7 +330,7 @@ namespace SubjectDirectory.WebUserControl
                         if (!String.IsNullOrEmpty(objPrimaryCareRiskManager.Name))
                         {
                             if (!String.IsNullOrEmpty(textPrimaryCareRiskManager))
-                                textPrimaryCareRiskManager += String.Format(" - ");
+                                textPrimaryCareRiskManager += " - ";
                             textPrimaryCareRiskManager += objPrimaryCareRiskManager.Name;
                         }
                         PrimaryCareRiskManagerTextBox.OriginalText = textPrimaryCareRiskManager;

@@ -132,9 +132,7 @@ namespace SubjectDirectory.WebUserControl
             // Changes are made directly on add and delete, so there is nothing to apply here and
             // it always succeeds.
             messages = new MessageList();
-            bool success = true;
-
-            return success;
+            return true;
         }
 
         #endregion
@@ -225,11 +223,11 @@ namespace SubjectDirectory.WebUserControl
                             switch (e.Row.RowState)
                             {
                                 case DataControlRowState.Normal:
-                                    e.Row.CssClass = ((GridView)SubjectIdentifierGrid).RowStyle.CssClass + "_readonly";
+                                    e.Row.CssClass = SubjectIdentifierGrid.RowStyle.CssClass + "_readonly";
                                     break;
 
                                 case DataControlRowState.Alternate:
-                                    e.Row.CssClass = ((GridView)SubjectIdentifierGrid).AlternatingRowStyle.CssClass + "_readonly";
+                                    e.Row.CssClass = SubjectIdentifierGrid.AlternatingRowStyle.CssClass + "_readonly";
                                     break;
                             }
                         }
@@ -244,11 +242,11 @@ namespace SubjectDirectory.WebUserControl
                                 switch (e.Row.RowState)
                                 {
                                     case DataControlRowState.Normal:
-                                        e.Row.CssClass = ((GridView)SubjectIdentifierGrid).RowStyle.CssClass + "_new";
+                                        e.Row.CssClass = SubjectIdentifierGrid.RowStyle.CssClass + "_new";
                                         break;
 
                                     case DataControlRowState.Alternate:
-                                        e.Row.CssClass = ((GridView)SubjectIdentifierGrid).AlternatingRowStyle.CssClass + "_new";
+                                        e.Row.CssClass = SubjectIdentifierGrid.AlternatingRowStyle.CssClass + "_new";
                                         break;
                                 }
                             }
@@ -260,11 +258,11 @@ namespace SubjectDirectory.WebUserControl
                                     switch (e.Row.RowState)
                                     {
                                         case DataControlRowState.Normal:
-                                            e.Row.CssClass = ((GridView)SubjectIdentifierGrid).RowStyle.CssClass + "_del";
+                                            e.Row.CssClass = SubjectIdentifierGrid.RowStyle.CssClass + "_del";
                                             break;
 
                                         case DataControlRowState.Alternate:
-                                            e.Row.CssClass = ((GridView)SubjectIdentifierGrid).AlternatingRowStyle.CssClass + "_del";
+                                            e.Row.CssClass = SubjectIdentifierGrid.AlternatingRowStyle.CssClass + "_del";
                                             break;
                                     }
 

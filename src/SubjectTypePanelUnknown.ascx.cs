@@ -236,7 +236,7 @@ namespace SubjectDirectory.WebUserControl
                 }
             }
             
-            return (ret);
+            return ret;
         }
 
         protected void RCCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
