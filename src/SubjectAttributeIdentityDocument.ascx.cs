@@ -32,7 +32,7 @@ namespace SubjectDirectory.WebUserControl
             set { Session["IdentityDocumentList" + (ActualSubject != null ? ActualSubject.Id : 0)] = value; }
         }
 
-        #region ISubjectDetailControl memebers implementation
+        #region ISubjectDetailControl members implementation
 
         public bool Enabled { get; set; }
         public bool ReadOnly { get; set; }

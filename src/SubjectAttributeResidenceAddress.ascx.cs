@@ -19,7 +19,7 @@ namespace SubjectDirectory.WebUserControl
             get { return subjectDetail.ActualSubject; }
         }
 
-        #region ISubjectDetailControl memebers implementation
+        #region ISubjectDetailControl members implementation
 
         public bool Enabled { get; set; }
         public bool ReadOnly { get; set; }

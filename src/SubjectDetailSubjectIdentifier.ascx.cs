@@ -139,7 +139,7 @@ namespace SubjectDirectory.WebUserControl
 
 
 
-        #region Events subscribed (SubjectIdentifierTable)
+        #region Events subscribed (SubjectIdentifierGrid)
 
         protected void SubjectIdentifierGrid_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
@@ -167,7 +167,7 @@ namespace SubjectDirectory.WebUserControl
 
 
 
-        #region Events subscribed ()
+        #region Events subscribed (SubjectIdentifierInputTable)
 
         protected void AddButton_Click(object sender, EventArgs e)
         {
@@ -210,7 +210,7 @@ namespace SubjectDirectory.WebUserControl
             {
                 if (e.Row.RowType == DataControlRowType.DataRow)
                 {
-                    //Some rows are added by web controll itself
+                    //Some rows are added by the web control itself
                     if (e.Row.RowIndex < SubjectIdentifierList.Count)
                     {
                         if (SubjectIdentifierGrid.ReadOnly || !Enabled)

@@ -14,7 +14,7 @@ namespace SubjectDirectory.WebUserControl
 
 		#region Properties
 
-		#region ISubjectDetailControl memebers implementation
+		#region ISubjectDetailControl members implementation
 
 		public bool Enabled { get; set; }
 		public bool ReadOnly { get; set; }

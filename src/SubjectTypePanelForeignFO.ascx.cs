@@ -34,7 +34,7 @@ namespace SubjectDirectory.WebUserControl
 
 
 
-        #region Propertiesex (convenience)
+        #region Properties (convenience)
 
         private Subject ActualSubject
         {

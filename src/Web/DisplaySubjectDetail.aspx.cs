@@ -88,7 +88,7 @@ namespace Web
                 this.ErrorMessage = message;
             }
 
-            #region Validator memebers implementation
+            #region Validator members implementation
 
             public bool IsValid
             {
